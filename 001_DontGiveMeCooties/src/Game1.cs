@@ -2472,6 +2472,15 @@ namespace Dont_Give_Me_Cooties
                     0.75f, SpriteEffects.None, 0);
             }
         }
+        private void Highscores_Init()//score text and name scale for each row of the table
+        {
+            for (int i = 0; i < Highscore.Score.Length; i++)
+            {
+                Highscore.Display[i] = Highscore.Score[i].Score1.ToString();
+                // Names are right-aligned at x 540; a long one shrinks so it stays right of x 128.
+                Highscore.Scale[i] = Math.Min(0.75f, 412 / Font.MeasureString(Highscore.Score[i].Name).X);
+            }
+        }
         private void Highscores_Name_Entry()//when making your name
         {
             if (Highscore.Keyboard_Result == null)//do once

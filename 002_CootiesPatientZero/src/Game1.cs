@@ -940,6 +940,14 @@ namespace Cooties_Patient_Zero
                   }
               }
 
+              void Highscores_Init() {
+                  for(int a = 0; a < Highscore.Score.Length; a++) {
+                      Highscore.Display[a] = Highscore.Score[a].Score1.ToString();
+                      // Names are right-aligned at x 540; a long one shrinks so it stays right of x 128.
+                      Highscore.Scale[a] = Math.Min(0.75f, 412 / Font.MeasureString(Highscore.Score[a].Name).X);
+                  }
+              }
+
               /// <summary>
               /// A new score counts when it beats the lowest entry. That entry is overwritten and
               /// the table is re-sorted in descending order. A cancelled keyboard falls back to the
