@@ -67,16 +67,18 @@ namespace Microsoft.Xna.Framework.GamerServices
         static IList<string> boxButtons;
         static int boxFocus;
         static GamePadState boxPad;
+        static bool boxAnswered;
+        static int? boxAnswer;
 
         public static bool SimulateTrialMode { get; set; }
         public static bool IsTrialMode => !bought;
         public static bool IsVisible => box != null;
         public static NotificationPosition NotificationPosition { get; set; }
 
-        /// <summary>For tests only: marks the game bought.</summary>
-        internal static void SimulatePurchase()
+        /// <summary>For tests only: marks the game bought, or in trial again.</summary>
+        internal static void SimulatePurchase(bool isBought)
         {
-            bought = true;
+            bought = isBought;
         }
 
         public static IAsyncResult BeginShowMessageBox(PlayerIndex player, string title, string text, IEnumerable<string> buttons, int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
@@ -88,6 +90,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             boxPlayer = player;
             boxButtons = new List<string>(buttons);
             boxFocus = focusButton;
+            boxAnswered = false;
             boxPad = GamePad.GetState(player);
             Console.WriteLine("[" + icon + "] " + title + ": " + text);
             for (int i = 0; i < boxButtons.Count; i++)
@@ -137,17 +140,23 @@ namespace Microsoft.Xna.Framework.GamerServices
             bool a = pad.Buttons.A == ButtonState.Pressed && boxPad.Buttons.A == ButtonState.Released;
             bool b = pad.Buttons.B == ButtonState.Pressed && boxPad.Buttons.B == ButtonState.Released;
             boxPad = pad;
-            if (up || down)
+            if (!boxAnswered && (up || down))
             {
                 boxFocus = (boxFocus + (down ? 1 : boxButtons.Count - 1)) % boxButtons.Count;
                 Console.WriteLine("  focus: " + boxButtons[boxFocus]);
             }
-            else if (a || b)
+            else if ((a || b) && !boxAnswered)
+            {
+                boxAnswered = true;
+                boxAnswer = a ? boxFocus : (int?)null;
+                Console.WriteLine("  answer: " + (a ? boxButtons[boxFocus] : "none"));
+            }
+            // The box closes once the answering button is let go, so the game does not see it.
+            if (boxAnswered && pad.Buttons.A == ButtonState.Released && pad.Buttons.B == ButtonState.Released)
             {
                 StandInResult result = box;
                 box = null;
-                Console.WriteLine("  answer: " + (a ? boxButtons[boxFocus] : "none"));
-                result.Complete(a ? boxFocus : (int?)null, boxCallback);
+                result.Complete(boxAnswer, boxCallback);
             }
         }
     }
