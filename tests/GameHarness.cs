@@ -3,6 +3,7 @@
 using System;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -10,6 +11,8 @@ using Xunit;
 
 sealed class GameHarness : IDisposable
 {
+    /// <summary>Every game started stays referenced: a finalized Game would free GL objects off the game thread.</summary>
+    static readonly System.Collections.Generic.List<Game> Started = new System.Collections.Generic.List<Game>();
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
     public readonly Game Game;
     readonly Action<Buttons, bool> pad;
@@ -20,7 +23,9 @@ sealed class GameHarness : IDisposable
         this.pad = pad;
         pad(0, true);
         Game = start();
+        Started.Add(Game);
         Game.IsFixedTimeStep = false;
+        Game.Exiting += (sender, e) => Exited = true;
         SetPurchased(false);
     }
 
@@ -47,6 +52,9 @@ sealed class GameHarness : IDisposable
         field.SetValue(target, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, (string)value) : value);
     }
 
+    public object Call(string method, params object[] args) =>
+        Game.GetType().GetMethod(method, Fields).Invoke(Game, args);
+
     static FieldInfo Field(object target, string name)
     {
         for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -57,6 +65,8 @@ sealed class GameHarness : IDisposable
         }
         throw new MissingFieldException(target.GetType().Name, name);
     }
+
+    public bool Exited { get; private set; }
 
     public string State => Get("State").ToString();
     public bool Still => Get<int>("Fade") == 0 && Get<int>("Fade_Target") == 0;
@@ -85,7 +95,18 @@ sealed class GameHarness : IDisposable
         }
     }
 
-    public void ToTitle() => Until(() => State == "Title" && Still, 60);
+    /// <summary>Waits for the fade to end and lets one frame read the pad, as a player would.</summary>
+    public void Settle()
+    {
+        Until(() => Still);
+        Frame();
+    }
+
+    public void ToTitle()
+    {
+        Until(() => State == "Title", 60);
+        Settle();
+    }
 
     public void ToMenu()
     {
@@ -100,7 +121,7 @@ sealed class GameHarness : IDisposable
         int index = Array.IndexOf(Get<string[]>("Menu_Items"), item);
         Set("Menu_Selection", index);
         Press(Buttons.A);
-        Until(() => Still);
+        Settle();
     }
 
     /// <summary>From the start through the menu and the help screen into section 1 of the story.</summary>
@@ -110,12 +131,22 @@ sealed class GameHarness : IDisposable
         Choose("Play");
         Assert.Equal("Help", State);
         Press(Buttons.A);
-        Until(() => State == "Play" && Still);
+        Until(() => State == "Play");
+        Settle();
     }
 
+    /// <summary>
+    /// Stops the game's sound and frees its content. The game itself is not disposed: disposing a
+    /// Game shuts MonoGame's OpenAL down for the rest of the process.
+    /// </summary>
     public void Dispose()
     {
-        Game.Dispose();
+        AudioEngine engine = (AudioEngine)Get("MyAudioEngine");
+        engine.GetCategory("Default").Stop(AudioStopOptions.Immediate);
+        engine.GetCategory("Music").Stop(AudioStopOptions.Immediate);
+        Microsoft.Xna.Framework.Media.MediaPlayer.Stop();
+        if (!Exited)
+            Game.Content.Unload();
         pad(0, true);
     }
 }

@@ -7,9 +7,9 @@ namespace Dont_Give_Me_Cooties
     {
         public bool Just_Got_Cooties = false;
         /// <summary>
-        /// Number starts at 7 until assigned.
+        /// The story starts at section 1.
         /// </summary>
-        public int Number = 7;
+        public int Number = 1;
         public int Counter = 0;
         public int Wait_To_Play = 0;
 

@@ -1,23 +1,253 @@
 // One short test a job of game 1 (see JOBS.md), through its real Game1 and the stand-in pad.
 extern alias Game;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Game1 = Game::Dont_Give_Me_Cooties.Game1;
+using Guide = Game::Microsoft.Xna.Framework.GamerServices.Guide;
+using MediaPlayer = Game::Microsoft.Xna.Framework.Media.MediaPlayer;
+using MediaState = Microsoft.Xna.Framework.Media.MediaState;
 using Pad = Game::Microsoft.Xna.Framework.Input.GamePad;
+using VideoPlayer = Game::Microsoft.Xna.Framework.Media.VideoPlayer;
 
 public class JobTests
 {
-    static GameHarness Start() => new GameHarness(() => new Game1(), (held, connected) => Pad.SetStandIn(held, connected));
+    internal static GameHarness Start() => new GameHarness(() => new Game1(), (held, connected) => Pad.SetStandIn(held, connected));
+
+    /// <summary>Moves the story to the last frame of a section, as if its images had run.</summary>
+    internal static void Jump(GameHarness h, int section)
+    {
+        h.Set("Section.Number", section);
+        h.Call("Init_Section");
+        h.Set("Section.Frame", h.Get<List<List<int>>>("Stat")[section].Count - 1);
+    }
+
+    internal static Cue VO(GameHarness h) => h.Get<Cue>("VO");
+
+    internal static void WaitForPrompt(GameHarness h) => h.Until(() => h.Get<bool>("Text.Active") && h.Get<float>("Text.Target_Y") != 790);
 
     [Fact]
-    public void Start_LoadsThenSplashThenTitle()
+    public void Start_LoadsThenSplashThenTitle_AndBackExits()
     {
         using GameHarness h = Start();
         h.Frame();
         Assert.Equal("Load", h.State);
         Assert.Equal(1280, h.Game.GraphicsDevice.PresentationParameters.BackBufferWidth);
+        Assert.Equal(720, h.Game.GraphicsDevice.PresentationParameters.BackBufferHeight);
         h.Until(() => h.State == "Splash");
         h.ToTitle();
         Assert.True(h.Get<bool>("Press_Start"));
+        h.Press(Buttons.Back);
+        Assert.True(h.Exited);
+    }
+
+    [Fact]
+    public void Menu_StartShowsItWrapsAndBReturns()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        Assert.Equal(0, h.Get<int>("Primary_Pad"));
+        Assert.Equal(new[] { "Play", "Music", "DalsaZa Games", "Awards and Accolades", "Unlock Full Game" }, h.Get<string[]>("Menu_Items"));
+        h.Press(Buttons.DPadUp);
+        Assert.Equal(4, h.Get<int>("Menu_Selection"));
+        h.Press(Buttons.DPadDown);
+        Assert.Equal(0, h.Get<int>("Menu_Selection"));
+        h.Press(Buttons.B);
+        Assert.True(h.Get<bool>("Press_Start"));
+    }
+
+    [Fact]
+    public void Music_TogglesTheMusicCategory()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        float[] volume = (float[])typeof(AudioCategory).GetField("_volume", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .GetValue(h.Get<AudioEngine>("MyAudioEngine").GetCategory("Music"));
+        h.Choose("Music");
+        Assert.False(h.Get<bool>("Music_Is_On"));
+        Assert.Equal(0, volume[0]);
+        h.Choose("Music");
+        Assert.True(h.Get<bool>("Music_Is_On"));
+        Assert.Equal(1, volume[0]);
+    }
+
+    [Fact]
+    public void Help_IntroStartsAfter20Frames_AStartsPlay_BReturns()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        h.Choose("Play");
+        Assert.Equal("Help", h.State);
+        Assert.Equal(19, h.Get<int>("Intro_Wait"));
+        for (int i = 0; i < 18; i++)
+            h.Frame();
+        Assert.NotEqual(MediaState.Playing, MediaPlayer.State);
+        h.Frame();
+        Assert.Equal(MediaState.Playing, MediaPlayer.State);
+        h.Press(Buttons.B);
+        h.ToTitle();
+        h.Choose("Play");
+        h.Press(Buttons.A);
+        Assert.Equal(128, h.Get<float>("Bar_X_Target"));
+        h.Until(() => h.State == "Play" && h.Still);
+        Assert.Equal(1, h.Get<int>("Section.Number"));
+    }
+
+    [Fact]
+    public void Story_VoiceThenPromptThenBranches()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Until(() => VO(h).Name == "1" && VO(h).IsPlaying);
+        Jump(h, 1);
+        WaitForPrompt(h);
+        Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
+        h.Press(Buttons.A);
+        Assert.Equal(2, h.Get<int>("Section.Number"));
+        Jump(h, 4);
+        WaitForPrompt(h);
+        Assert.Equal("Sure, have a seat.", h.Get<string>("Text.Text_B"));
+        h.Press(Buttons.B);
+        Assert.Equal(6, h.Get<int>("Section.Number"));
+        Assert.Equal(0.1f, h.Get<float>("Cooties_Target"), 3);
+        Assert.Equal("hit", VO(h).Name);
+        h.Until(() => h.Get<float>("Doctor.X") < 1200);
+        h.Until(() => !h.Get<bool>("Section.Just_Got_Cooties"));
+    }
+
+    [Fact]
+    public void Battle_PassingTheTargetWins_TimeoutCostsACootie()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        Jump(h, 13);
+        h.Until(() => h.Get<bool>("Minigame.Active"));
+        Assert.Equal(340, h.Get<float>("Minigame.Target"));
+        for (int i = 0; i < 60 && h.Get<bool>("Minigame.Active"); i++)
+            h.Press(Buttons.A);
+        Assert.Equal(14, h.Get<int>("Section.Number"));
+        Assert.Equal(0, h.Get<float>("Cooties_Target"));
+
+        Jump(h, 19);
+        h.Until(() => h.Get<bool>("Minigame.Active"));
+        h.Until(() => !h.Get<bool>("Minigame.Active"));
+        Assert.Equal(21, h.Get<int>("Section.Number"));
+        Assert.Equal(0.1f, h.Get<float>("Cooties_Target"), 3);
+    }
+
+    [Fact]
+    public void Pause_StartPausesWithTrailer_AToggles_BResumes()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Press(Buttons.Start);
+        Assert.True(h.Get<bool>("Pause"));
+        Assert.True(h.Get<Cue>("Music").IsPaused);
+        VideoPlayer player = h.Get<VideoPlayer>("player");
+        Assert.Equal(MediaState.Playing, player.State);
+        h.Press(Buttons.A);
+        Assert.Equal(0, player.Volume);
+        h.Press(Buttons.B);
+        Assert.False(h.Get<bool>("Pause"));
+        Assert.True(h.Get<Cue>("Music").IsPlaying);
+        Assert.Equal(MediaState.Stopped, player.State);
+    }
+
+    [Fact]
+    public void Quit_KeepPlayingStays_SecondButtonReturnsToTitle()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Press(Buttons.Back);
+        h.Frame();
+        Assert.True(Guide.IsVisible);
+        Assert.Equal("QUIT GAME?", h.Get<string>("Error.Text"));
+        h.Press(Buttons.A);
+        h.Frame();
+        Assert.False(Guide.IsVisible);
+        Assert.False(h.Get<bool>("Error.Show"));
+        Assert.Equal("Play", h.State);
+        h.Press(Buttons.Back);
+        h.Frame();
+        h.Press(Buttons.DPadDown);
+        h.Press(Buttons.A);
+        h.ToTitle();
+    }
+
+    [Fact]
+    public void Catalogue_SlidesWithWrap_ZoomsAndCloses()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        h.Choose("DalsaZa Games");
+        Assert.Equal("MIROVIA", h.State);
+        Assert.Equal(28, h.Get<int>("MIROVIA.Image"));
+        h.Set("MIROVIA.Image", 0);
+        h.Frame(Buttons.DPadLeft);
+        h.Until(() => h.Get<int>("MIROVIA.Move_Duration") == 0);
+        Assert.Equal(55, h.Get<int>("MIROVIA.Image"));
+        h.Frame(Buttons.DPadRight);
+        h.Until(() => h.Get<int>("MIROVIA.Move_Duration") == 0);
+        Assert.Equal(0, h.Get<int>("MIROVIA.Image"));
+        h.Press(Buttons.A);
+        Assert.True(h.Get<bool>("MIROVIA.Is_Zoomed"));
+        h.Until(() => h.Get<float>("MIROVIA.Zoom_Timer") == 20);
+        h.Press(Buttons.B);
+        Assert.False(h.Get<bool>("MIROVIA.Is_Zoomed"));
+        h.Until(() => h.Get<float>("MIROVIA.Zoom_Timer") == 0);
+        h.Press(Buttons.B);
+        h.ToTitle();
+    }
+
+    [Fact]
+    public void Awards_ScrollStopsAtBothEnds_BReturns()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        h.Choose("Awards and Accolades");
+        int lines = h.Get<string[]>("Comments").Length;
+        h.Until(() => { h.Frame(Buttons.DPadDown); return h.Get<float>("Award_Y") == -28 * lines + 576; });
+        h.Frame(Buttons.DPadDown);
+        Assert.Equal(-28 * lines + 576, h.Get<float>("Award_Y"));
+        h.Until(() => { h.Frame(Buttons.DPadUp); return h.Get<float>("Award_Y") == 0; });
+        h.Press(Buttons.B);
+        h.ToTitle();
+    }
+
+    [Fact]
+    public void Unlock_InTrialShowsTheSignInBox_BoughtHidesTheItem()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        h.Choose("Unlock Full Game");
+        h.Frame();
+        Assert.True(Guide.IsVisible);
+        Assert.StartsWith("A signed in gamer profile is required", h.Get<string>("Error.Text"));
+        h.Press(Buttons.A);
+        h.Frame();
+        Assert.False(Guide.IsVisible);
+        Assert.True(Guide.IsTrialMode);
+
+        h.SetPurchased(true);
+        h.Set("Menu_Selection", 4);
+        h.Frame();
+        Assert.Equal(0, h.Get<int>("Menu_Selection"));
+        h.Press(Buttons.DPadUp);
+        Assert.Equal(3, h.Get<int>("Menu_Selection"));
+    }
+
+    [Fact]
+    public void PadLost_OpensTheDisconnectedBox()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Frame(0, false);
+        h.Frame(0, false);
+        Assert.True(Guide.IsVisible);
+        Assert.Equal("GAMEPAD 1 DISCONNECTED", h.Get<string>("Error.Title"));
+        h.Press(Buttons.A);
+        h.Frame();
+        Assert.False(Guide.IsVisible);
     }
 }
