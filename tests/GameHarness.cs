@@ -139,6 +139,19 @@ sealed class GameHarness : IDisposable
     /// Stops the game's sound and frees its content. The game itself is not disposed: disposing a
     /// Game shuts MonoGame's OpenAL down for the rest of the process.
     /// </summary>
+    /// <summary>Moves the story to the last frame of a section, as if its images had run.</summary>
+    public void Jump(int section)
+    {
+        Set("Section.Number", section);
+        Call("Init_Section");
+        Set("Section.Frame", Get<System.Collections.Generic.List<System.Collections.Generic.List<int>>>("Stat")[section].Count - 1);
+    }
+
+    public Cue VO => Get<Cue>("VO");
+
+    /// <summary>Runs until the section's prompt (Continue or two answers) is up.</summary>
+    public void WaitForPrompt() => Until(() => Get<bool>("Text.Active") && Get<float>("Text.Target_Y") != 790);
+
     public void Dispose()
     {
         AudioEngine engine = (AudioEngine)Get("MyAudioEngine");

@@ -1,6 +1,5 @@
 // One short test a job of game 1 (see JOBS.md), through its real Game1 and the stand-in pad.
 extern alias Game;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -14,18 +13,6 @@ using VideoPlayer = Game::Microsoft.Xna.Framework.Media.VideoPlayer;
 public class JobTests
 {
     internal static GameHarness Start() => new GameHarness(() => new Game1(), (held, connected) => Pad.SetStandIn(held, connected));
-
-    /// <summary>Moves the story to the last frame of a section, as if its images had run.</summary>
-    internal static void Jump(GameHarness h, int section)
-    {
-        h.Set("Section.Number", section);
-        h.Call("Init_Section");
-        h.Set("Section.Frame", h.Get<List<List<int>>>("Stat")[section].Count - 1);
-    }
-
-    internal static Cue VO(GameHarness h) => h.Get<Cue>("VO");
-
-    internal static void WaitForPrompt(GameHarness h) => h.Until(() => h.Get<bool>("Text.Active") && h.Get<float>("Text.Target_Y") != 790);
 
     [Fact]
     public void Start_LoadsThenSplashThenTitle_AndBackExits()
@@ -99,19 +86,19 @@ public class JobTests
     {
         using GameHarness h = Start();
         h.ToPlay();
-        h.Until(() => VO(h).Name == "1" && VO(h).IsPlaying);
-        Jump(h, 1);
-        WaitForPrompt(h);
+        h.Until(() => h.VO.Name == "1" && h.VO.IsPlaying);
+        h.Jump(1);
+        h.WaitForPrompt();
         Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
         h.Press(Buttons.A);
         Assert.Equal(2, h.Get<int>("Section.Number"));
-        Jump(h, 4);
-        WaitForPrompt(h);
+        h.Jump(4);
+        h.WaitForPrompt();
         Assert.Equal("Sure, have a seat.", h.Get<string>("Text.Text_B"));
         h.Press(Buttons.B);
         Assert.Equal(6, h.Get<int>("Section.Number"));
         Assert.Equal(0.1f, h.Get<float>("Cooties_Target"), 3);
-        Assert.Equal("hit", VO(h).Name);
+        Assert.Equal("hit", h.VO.Name);
         h.Until(() => h.Get<float>("Doctor.X") < 1200);
         h.Until(() => !h.Get<bool>("Section.Just_Got_Cooties"));
     }
@@ -121,7 +108,7 @@ public class JobTests
     {
         using GameHarness h = Start();
         h.ToPlay();
-        Jump(h, 13);
+        h.Jump(13);
         h.Until(() => h.Get<bool>("Minigame.Active"));
         Assert.Equal(340, h.Get<float>("Minigame.Target"));
         for (int i = 0; i < 60 && h.Get<bool>("Minigame.Active"); i++)
@@ -129,8 +116,9 @@ public class JobTests
         Assert.Equal(14, h.Get<int>("Section.Number"));
         Assert.Equal(0, h.Get<float>("Cooties_Target"));
 
-        Jump(h, 19);
+        h.Jump(19);
         h.Until(() => h.Get<bool>("Minigame.Active"));
+        h.Set("Minigame.Time", 5f);
         h.Until(() => !h.Get<bool>("Minigame.Active"));
         Assert.Equal(21, h.Get<int>("Section.Number"));
         Assert.Equal(0.1f, h.Get<float>("Cooties_Target"), 3);
