@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-sealed class GameHarness : IDisposable
+public sealed class GameHarness : IDisposable
 {
     /// <summary>Every game started stays referenced: a finalized Game would free GL objects off the game thread.</summary>
     static readonly System.Collections.Generic.List<Game> Started = new System.Collections.Generic.List<Game>();
@@ -136,7 +136,7 @@ sealed class GameHarness : IDisposable
     }
 
     /// <summary>
-    /// Stops the game's sound and frees its content. The game itself is not disposed: disposing a
+    /// Silences the game's sound and frees its content. The game itself is not disposed: disposing a
     /// Game shuts MonoGame's OpenAL down for the rest of the process.
     /// </summary>
     /// <summary>Moves the story to the last frame of a section, as if its images had run.</summary>
@@ -154,9 +154,11 @@ sealed class GameHarness : IDisposable
 
     public void Dispose()
     {
+        // Paused, not stopped: MonoGame hands a stopped looping cue's OpenAL source on still
+        // looping, and a song that later streams through it stalls.
         AudioEngine engine = (AudioEngine)Get("MyAudioEngine");
-        engine.GetCategory("Default").Stop(AudioStopOptions.Immediate);
-        engine.GetCategory("Music").Stop(AudioStopOptions.Immediate);
+        engine.GetCategory("Default").Pause();
+        engine.GetCategory("Music").Pause();
         Microsoft.Xna.Framework.Media.MediaPlayer.Stop();
         if (!Exited)
             Game.Content.Unload();

@@ -1,19 +1,26 @@
-// One short test a job of game 2 (see JOBS.md), through its real Game1 and the stand-in pad.
+// The jobs (JOBS.md) and the rules under them that both games share, each run through a game's real
+// Game1 and the stand-in pad; each test project names its game and what differs, and adds its own.
 extern alias Game;
-using System.Collections;
+using System.Reflection;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
-using Game1 = Game::Cooties_Patient_Zero.Game1;
 using Guide = Game::Microsoft.Xna.Framework.GamerServices.Guide;
 using MediaPlayer = Game::Microsoft.Xna.Framework.Media.MediaPlayer;
 using MediaState = Microsoft.Xna.Framework.Media.MediaState;
-using Pad = Game::Microsoft.Xna.Framework.Input.GamePad;
 using VideoPlayer = Game::Microsoft.Xna.Framework.Media.VideoPlayer;
 
-public class JobTests
+public abstract class GameTests
 {
-    internal static GameHarness Start() => new GameHarness(() => new Game1(), (held, connected) => Pad.SetStandIn(held, connected));
+    protected abstract GameHarness Start();
+    protected abstract string CatalogueItem { get; }
+    protected abstract int Covers { get; }
+    protected abstract float CootieStep { get; }
+    protected abstract string[] NamedCues { get; }
+
+    /// <summary>Checks what a game adds while a battle runs, or while paused.</summary>
+    protected virtual void InBattle(GameHarness h) { }
+    protected virtual void WhilePaused(GameHarness h) { }
 
     [Fact]
     public void Start_LoadsThenSplashThenTitle_AndBackExits()
@@ -36,12 +43,12 @@ public class JobTests
         using GameHarness h = Start();
         h.ToMenu();
         Assert.Equal(0, h.Get<int>("Primary_Pad"));
-        Assert.Equal(new[] { "Play", "Music", "See ALL our Games!", "Awards and Accolades", "Unlock Full Game" }, h.Get<string[]>("Menu_Items"));
+        Assert.Equal(new[] { "Play", "Music", CatalogueItem, "Awards and Accolades", "Unlock Full Game" }, h.Get<string[]>("Menu_Items"));
         h.Press(Buttons.DPadUp);
         Assert.Equal(4, h.Get<int>("Menu_Selection"));
         h.Press(Buttons.DPadDown);
         Assert.Equal(0, h.Get<int>("Menu_Selection"));
-        h.Press(Buttons.Back);
+        h.Press(Buttons.B);
         Assert.True(h.Get<bool>("Press_Start"));
     }
 
@@ -50,7 +57,7 @@ public class JobTests
     {
         using GameHarness h = Start();
         h.ToMenu();
-        float[] volume = (float[])typeof(AudioCategory).GetField("_volume", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        float[] volume = (float[])typeof(AudioCategory).GetField("_volume", BindingFlags.NonPublic | BindingFlags.Instance)
             .GetValue(h.Get<AudioEngine>("MyAudioEngine").GetCategory("Music"));
         h.Choose("Music");
         Assert.False(h.Get<bool>("Music_Is_On"));
@@ -61,21 +68,18 @@ public class JobTests
     }
 
     [Fact]
-    public void Help_StripsScrollIntroStarts_AStartsPlay_BReturns()
+    public void Help_IntroStartsAfter20Frames_AStartsPlay_BReturns()
     {
         using GameHarness h = Start();
         h.ToMenu();
         h.Choose("Play");
         Assert.Equal("Help", h.State);
-        object strip = ((IList)h.Get("Back"))[1];
-        float start = (float)strip.GetType().GetField("X").GetValue(strip);
         Assert.Equal(19, h.Get<int>("Intro_Wait"));
         for (int i = 0; i < 18; i++)
             h.Frame();
         Assert.NotEqual(MediaState.Playing, MediaPlayer.State);
         h.Frame();
         Assert.Equal(MediaState.Playing, MediaPlayer.State);
-        Assert.True((float)strip.GetType().GetField("X").GetValue(strip) < start);
         h.Press(Buttons.B);
         h.ToTitle();
         h.Choose("Play");
@@ -86,38 +90,6 @@ public class JobTests
     }
 
     [Fact]
-    public void Story_VoiceThenPromptThenBranches()
-    {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Until(() => h.VO.Name == "1" && h.VO.IsPlaying);
-        h.Jump(3);
-        h.WaitForPrompt();
-        Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
-        h.Press(Buttons.A);
-        Assert.Equal(4, h.Get<int>("Section.Number"));
-        h.Jump(7);
-        h.WaitForPrompt();
-        Assert.Equal("Umm... ok, let's shake hands. Sure. No problem at all.", h.Get<string>("Text.Text_A"));
-        h.Press(Buttons.A);
-        Assert.Equal(8, h.Get<int>("Section.Number"));
-        Assert.Equal(1 / 3f, h.Get<float>("Cooties_Target"), 3);
-        Assert.True(h.Get<int>("Shake_Counter") > 0);
-        Assert.Equal("hit", h.VO.Name);
-        h.Until(() => h.Get<float>("Doctor.X") < 1200);
-        h.Until(() => !h.Get<bool>("Section.Just_Got_Cooties"));
-    }
-
-    [Fact]
-    public void Story_AInTheIntroSkipsToSection4()
-    {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Press(Buttons.A);
-        Assert.Equal(4, h.Get<int>("Section.Number"));
-    }
-
-    [Fact]
     public void Battle_PassingTheTargetWins_TimeoutCostsACootie()
     {
         using GameHarness h = Start();
@@ -125,23 +97,22 @@ public class JobTests
         h.Jump(13);
         h.Until(() => h.Get<bool>("Minigame.Active"));
         Assert.Equal(340, h.Get<float>("Minigame.Target"));
-        Assert.Equal("panic", h.Get<Cue>("Music").Name);
-        for (int i = 0; i < 40 && h.Get<bool>("Minigame.Active"); i++)
+        InBattle(h);
+        for (int i = 0; i < 60 && h.Get<bool>("Minigame.Active"); i++)
             h.Press(Buttons.A);
         Assert.Equal(14, h.Get<int>("Section.Number"));
         Assert.Equal(0, h.Get<float>("Cooties_Target"));
-        Assert.Equal("music_play", h.Get<Cue>("Music").Name);
 
         h.Jump(19);
         h.Until(() => h.Get<bool>("Minigame.Active"));
         h.Set("Minigame.Time", 5f);
         h.Until(() => !h.Get<bool>("Minigame.Active"));
         Assert.Equal(21, h.Get<int>("Section.Number"));
-        Assert.Equal(1 / 3f, h.Get<float>("Cooties_Target"), 3);
+        Assert.Equal(CootieStep, h.Get<float>("Cooties_Target"), 3);
     }
 
     [Fact]
-    public void Pause_StartPausesMusicVoiceAndTrailer_AToggles_StartResumes()
+    public void Pause_StartPausesWithTrailer_AToggles_BResumes()
     {
         using GameHarness h = Start();
         h.ToPlay();
@@ -149,30 +120,34 @@ public class JobTests
         h.Press(Buttons.Start);
         Assert.True(h.Get<bool>("Pause"));
         Assert.True(h.Get<Cue>("Music").IsPaused);
-        Assert.True(h.VO.IsPaused);
+        WhilePaused(h);
         VideoPlayer player = h.Get<VideoPlayer>("player");
         Assert.Equal(MediaState.Playing, player.State);
         h.Press(Buttons.A);
         Assert.Equal(0, player.Volume);
-        h.Press(Buttons.Start);
+        h.Press(Buttons.B);
         Assert.False(h.Get<bool>("Pause"));
-        Assert.False(h.VO.IsPaused);
+        Assert.False(h.Get<Cue>("Music").IsPaused);
         Assert.Equal(MediaState.Stopped, player.State);
     }
 
     [Fact]
-    public void Quit_KeepPlayingStays_SecondButtonReturnsToTitle()
+    public void Quit_KeepPlayingOrNoAnswerStays_SecondButtonReturnsToTitle()
     {
         using GameHarness h = Start();
         h.ToPlay();
-        h.Press(Buttons.Back);
-        h.Frame();
-        Assert.True(Guide.IsVisible);
-        Assert.Equal("QUIT GAME?", h.Get<string>("Error.Text"));
-        h.Press(Buttons.A);
-        h.Frame();
-        Assert.False(Guide.IsVisible);
-        Assert.Equal("Play", h.State);
+        foreach (Buttons answer in new[] { Buttons.A, Buttons.B })
+        {
+            h.Press(Buttons.Back);
+            h.Frame();
+            Assert.True(Guide.IsVisible);
+            Assert.Equal("QUIT GAME?", h.Get<string>("Error.Text"));
+            h.Press(answer);
+            h.Frame();
+            Assert.False(Guide.IsVisible);
+            Assert.False(h.Get<bool>("Pause"));
+            Assert.Equal(0, h.Get<int>("Fade_Target"));
+        }
         h.Press(Buttons.Back);
         h.Frame();
         h.Press(Buttons.DPadDown);
@@ -185,20 +160,20 @@ public class JobTests
     {
         using GameHarness h = Start();
         h.ToMenu();
-        h.Choose("See ALL our Games!");
+        h.Choose(CatalogueItem);
         Assert.Equal("MIROVIA", h.State);
-        Assert.Equal(30, h.Get<int>("MIROVIA.Image"));
+        Assert.Equal(Covers / 2, h.Get<int>("MIROVIA.Image"));
         h.Set("MIROVIA.Image", 0);
         h.Frame(Buttons.DPadLeft);
         h.Until(() => h.Get<int>("MIROVIA.Move_Duration") == 0);
-        Assert.Equal(59, h.Get<int>("MIROVIA.Image"));
+        Assert.Equal(Covers - 1, h.Get<int>("MIROVIA.Image"));
         h.Frame(Buttons.DPadRight);
         h.Until(() => h.Get<int>("MIROVIA.Move_Duration") == 0);
         Assert.Equal(0, h.Get<int>("MIROVIA.Image"));
         h.Press(Buttons.A);
         Assert.True(h.Get<bool>("MIROVIA.Is_Zoomed"));
         h.Until(() => h.Get<float>("MIROVIA.Zoom_Timer") == 20);
-        h.Press(Buttons.Back);
+        h.Press(Buttons.B);
         Assert.False(h.Get<bool>("MIROVIA.Is_Zoomed"));
         h.Until(() => h.Get<float>("MIROVIA.Zoom_Timer") == 0);
         h.Press(Buttons.Back);
@@ -243,49 +218,6 @@ public class JobTests
     }
 
     [Fact]
-    public void Unlock_TrialStopsAtSection28_AShowsTheBox_BReturnsToTitle()
-    {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Jump(28);
-        h.WaitForPrompt();
-        h.Press(Buttons.A);
-        h.Frame();
-        Assert.True(Guide.IsVisible);
-        Assert.Equal(28, h.Get<int>("Section.Number"));
-        h.Press(Buttons.A);
-        h.Frame();
-        Assert.False(Guide.IsVisible);
-        h.Press(Buttons.B);
-        Assert.Equal(28, h.Get<int>("Section.Number"));
-        h.ToTitle();
-    }
-
-    [Fact]
-    public void Shot_TwoCirclesAndTwoXLowerTheMeterOnce()
-    {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Jump(7);
-        h.WaitForPrompt();
-        h.Press(Buttons.A);
-        h.Until(() => h.Get<float>("Cooties") > 0.1f);
-        foreach (Buttons dir in new[] { Buttons.DPadUp, Buttons.DPadRight, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadUp })
-            h.Frame(dir);
-        Assert.Equal("C", h.Get<string>("Shot.Combo"));
-        foreach (Buttons dir in new[] { Buttons.DPadRight, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadUp })
-            h.Frame(dir);
-        Assert.Equal("CC", h.Get<string>("Shot.Combo"));
-        h.Press(Buttons.X);
-        Assert.Equal("CCD", h.Get<string>("Shot.Combo"));
-        h.Press(Buttons.X);
-        Assert.Equal("CCDD", h.Get<string>("Shot.Combo"));
-        h.Until(() => h.Get<bool>("Shot.Get_Shot"));
-        Assert.Equal(0, h.Get<float>("Cooties_Target"));
-        Assert.True(h.Get<bool>("Taken_Shot"));
-    }
-
-    [Fact]
     public void PadLost_OpensTheDisconnectedBox()
     {
         using GameHarness h = Start();
@@ -297,5 +229,73 @@ public class JobTests
         h.Press(Buttons.A);
         h.Frame();
         Assert.False(Guide.IsVisible);
+    }
+
+    [Fact]
+    public void AFullMeterLosesAfterTheLoseLine()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Set("Cooties_Target", 1 - CootieStep / 2);
+        h.Jump(7);
+        h.WaitForPrompt();
+        h.Press(Buttons.A);
+        Assert.Equal(8, h.Get<int>("Section.Number"));
+        Assert.True(h.Get<bool>("Lose"));
+        Assert.Equal(1, h.Get<float>("Cooties_Target"));
+        Assert.Equal("lose", h.VO.Name);
+        h.ToTitle();
+    }
+
+    [Fact]
+    public void AContinuePromptIgnoresB()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Jump(5);
+        h.WaitForPrompt();
+        Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
+        h.Press(Buttons.B);
+        Assert.Equal(5, h.Get<int>("Section.Number"));
+        Assert.Equal(578, h.Get<float>("Text.Target_Y"));
+    }
+
+    [Fact]
+    public void BackThatLeftTheMenuMustBeLetGoBeforeItExits()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        h.Frame(Buttons.Back);
+        h.Frame(Buttons.Back);
+        Assert.True(h.Get<bool>("Press_Start"));
+        Assert.False(h.Exited);
+        h.Frame();
+        h.Press(Buttons.Back);
+        Assert.True(h.Exited);
+    }
+
+    [Fact]
+    public void TheHelpBarSlidesInAt25SecondsOfTheIntro()
+    {
+        using GameHarness h = Start();
+        h.ToMenu();
+        h.Choose("Play");
+        h.Until(() => h.Get<bool>("Show_Cooties_Bar"), 40);
+        Assert.True(MediaPlayer.PlayPosition.TotalSeconds > 25);
+        Assert.Equal(128, h.Get<float>("Bar_X_Target"));
+    }
+
+    [Fact]
+    public void EveryCueTheGamePlaysIsInItsSoundBank()
+    {
+        using GameHarness h = Start();
+        h.Frame();
+        SoundBank bank = h.Get<SoundBank>("MySoundBank");
+        foreach (string name in new[] { "music_title", "music_play", "hit", "lose", "click", "nav", "dalsaza" })
+            Assert.Equal(name, bank.GetCue(name).Name);
+        foreach (string name in NamedCues)
+            Assert.Equal(name, bank.GetCue(name).Name);
+        for (int section = 1; section <= 60; section++)
+            Assert.Equal(section + "", bank.GetCue(section + "").Name);
     }
 }
