@@ -18,7 +18,8 @@ public abstract class GameTests
     protected abstract float CootieStep { get; }
     protected abstract string[] NamedCues { get; }
 
-    /// <summary>Checks what a game adds while a battle runs, or while paused.</summary>
+    /// <summary>Checks what a game adds on a hit, while a battle runs, or while paused.</summary>
+    protected virtual void OnHit(GameHarness h) { }
     protected virtual void InBattle(GameHarness h) { }
     protected virtual void WhilePaused(GameHarness h) { }
 
@@ -87,6 +88,29 @@ public abstract class GameTests
         Assert.Equal(128, h.Get<float>("Bar_X_Target"));
         h.Until(() => h.State == "Play" && h.Still);
         Assert.Equal(1, h.Get<int>("Section.Number"));
+    }
+
+    [Fact]
+    public void Story_VoiceThenPromptThenBranches()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Until(() => h.VO.Name == "1" && h.VO.IsPlaying);
+        h.Jump(3);
+        h.WaitForPrompt();
+        Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
+        h.Press(Buttons.A);
+        Assert.Equal(4, h.Get<int>("Section.Number"));
+        h.Jump(4);
+        h.WaitForPrompt();
+        Assert.Equal("Sure, have a seat.", h.Get<string>("Text.Text_B"));
+        h.Press(Buttons.B);
+        Assert.Equal(6, h.Get<int>("Section.Number"));
+        Assert.Equal(CootieStep, h.Get<float>("Cooties_Target"), 3);
+        Assert.Equal("hit", h.VO.Name);
+        OnHit(h);
+        h.Until(() => h.Get<float>("Doctor.X") < 1200);
+        h.Until(() => !h.Get<bool>("Section.Just_Got_Cooties"));
     }
 
     [Fact]

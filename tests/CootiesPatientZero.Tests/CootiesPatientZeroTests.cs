@@ -1,4 +1,4 @@
-// Game 2's tests: the shared jobs and rules (GameTests) with what game 2 differs in, its story, the
+// Game 2's tests: the shared jobs and rules (GameTests) with what game 2 differs in, its ending, the
 // intro skip, the scrolling strips, the trial stop at section 28 and the cooties shot.
 extern alias Game;
 using System.Collections;
@@ -21,32 +21,11 @@ public class CootiesPatientZeroTests : GameTests
     protected override float CootieStep => 1 / 3f;
     protected override string[] NamedCues => new[] { "panic", "hit 2", "slide1", "slide2", "combo", "complete" };
 
+    protected override void OnHit(GameHarness h) => Assert.True(h.Get<int>("Shake_Counter") > 0);
+
     protected override void InBattle(GameHarness h) => Assert.Equal("panic", h.Get<Cue>("Music").Name);
 
     protected override void WhilePaused(GameHarness h) => Assert.True(h.VO.IsPaused);
-
-    [Fact]
-    public void Story_VoiceThenPromptThenBranches_AHitShakes()
-    {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Until(() => h.VO.Name == "1" && h.VO.IsPlaying);
-        h.Jump(3);
-        h.WaitForPrompt();
-        Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
-        h.Press(Buttons.A);
-        Assert.Equal(4, h.Get<int>("Section.Number"));
-        h.Jump(7);
-        h.WaitForPrompt();
-        Assert.Equal("Umm... ok, let's shake hands. Sure. No problem at all.", h.Get<string>("Text.Text_A"));
-        h.Press(Buttons.A);
-        Assert.Equal(8, h.Get<int>("Section.Number"));
-        Assert.Equal(1 / 3f, h.Get<float>("Cooties_Target"), 3);
-        Assert.True(h.Get<int>("Shake_Counter") > 0);
-        Assert.Equal("hit", h.VO.Name);
-        h.Until(() => h.Get<float>("Doctor.X") < 1200);
-        h.Until(() => !h.Get<bool>("Section.Just_Got_Cooties"));
-    }
 
     [Fact]
     public void Story_AInTheIntroSkipsToSection4()

@@ -1,4 +1,4 @@
-// Game 1's tests: the shared jobs and rules (GameTests) with what game 1 differs in, and its story.
+// Game 1's tests: the shared jobs and rules (GameTests) with what game 1 differs in, and its ending.
 extern alias Game;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -14,28 +14,6 @@ public class DontGiveMeCootiesTests : GameTests
     protected override int Covers => 56;
     protected override float CootieStep => 0.1f;
     protected override string[] NamedCues => new[] { "intro" };
-
-    [Fact]
-    public void Story_VoiceThenPromptThenBranches()
-    {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Until(() => h.VO.Name == "1" && h.VO.IsPlaying);
-        h.Jump(1);
-        h.WaitForPrompt();
-        Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
-        h.Press(Buttons.A);
-        Assert.Equal(2, h.Get<int>("Section.Number"));
-        h.Jump(4);
-        h.WaitForPrompt();
-        Assert.Equal("Sure, have a seat.", h.Get<string>("Text.Text_B"));
-        h.Press(Buttons.B);
-        Assert.Equal(6, h.Get<int>("Section.Number"));
-        Assert.Equal(0.1f, h.Get<float>("Cooties_Target"), 3);
-        Assert.Equal("hit", h.VO.Name);
-        h.Until(() => h.Get<float>("Doctor.X") < 1200);
-        h.Until(() => !h.Get<bool>("Section.Just_Got_Cooties"));
-    }
 
     [Fact]
     public void Section59ShowsTheDoctorWithTheWinSongThenEndsOnTheTitle()
