@@ -145,7 +145,7 @@ namespace Microsoft.Xna.Framework.GamerServices
                 boxFocus = (boxFocus + (down ? 1 : boxButtons.Count - 1)) % boxButtons.Count;
                 Console.WriteLine("  focus: " + boxButtons[boxFocus]);
             }
-            else if ((a || b) && !boxAnswered)
+            else if (!boxAnswered && (a || b))
             {
                 boxAnswered = true;
                 boxAnswer = a ? boxFocus : (int?)null;

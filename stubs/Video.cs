@@ -36,8 +36,6 @@ namespace Microsoft.Xna.Framework.Media
         Video video;
         float volume = 1;
 
-        public Video Video => video;
-
         public float Volume
         {
             get => volume;
@@ -48,9 +46,9 @@ namespace Microsoft.Xna.Framework.Media
         {
             get
             {
-                if (video == null || !clock.IsRunning && clock.Elapsed == TimeSpan.Zero || clock.Elapsed >= video.Duration)
+                if (video == null || !clock.IsRunning || clock.Elapsed >= video.Duration)
                     return MediaState.Stopped;
-                return clock.IsRunning ? MediaState.Playing : MediaState.Paused;
+                return MediaState.Playing;
             }
         }
 
