@@ -93,16 +93,21 @@ static class Program
     static int Millis(string seconds) =>
         (int)Math.Round(double.Parse(seconds, System.Globalization.CultureInfo.InvariantCulture) * 1000);
 
+    static readonly Lazy<byte[]> Silence = new(() =>
+    {
+        using var res = Assembly.GetExecutingAssembly().GetManifestResourceStream("silence.ogg");
+        var ogg = new MemoryStream();
+        res.CopyTo(ogg);
+        return ogg.ToArray();
+    });
+
     /// <summary>
     /// The silent ogg goes beside the song's xnb. DesktopGL takes a song's length from the ogg itself,
     /// so the listed length must be the ogg's.
     /// </summary>
     static void Song(string name, double seconds)
     {
-        using var res = Assembly.GetExecutingAssembly().GetManifestResourceStream("silence.ogg");
-        var ogg = new MemoryStream();
-        res.CopyTo(ogg);
-        byte[] bytes = ogg.ToArray();
+        byte[] bytes = Silence.Value;
         double length = OggSeconds(bytes);
         if (Math.Abs(length - seconds) > 0.05)
             throw new FormatException($"song {name}: silence.ogg lasts {length:0.##} s, not {seconds} s");
