@@ -48,8 +48,7 @@ public sealed class GameHarness : IDisposable
     {
         int dot = path.LastIndexOf('.');
         object target = dot < 0 ? Game : Get(path.Substring(0, dot));
-        FieldInfo field = Field(target, path.Substring(dot + 1));
-        field.SetValue(target, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, (string)value) : value);
+        Field(target, path.Substring(dot + 1)).SetValue(target, value);
     }
 
     public object Call(string method, params object[] args) =>
@@ -135,10 +134,6 @@ public sealed class GameHarness : IDisposable
         Settle();
     }
 
-    /// <summary>
-    /// Silences the game's sound and frees its content. The game itself is not disposed: disposing a
-    /// Game shuts MonoGame's OpenAL down for the rest of the process.
-    /// </summary>
     /// <summary>Moves the story to the last frame of a section, as if its images had run.</summary>
     public void Jump(int section)
     {
@@ -152,6 +147,10 @@ public sealed class GameHarness : IDisposable
     /// <summary>Runs until the section's prompt (Continue or two answers) is up.</summary>
     public void WaitForPrompt() => Until(() => Get<bool>("Text.Active") && Get<float>("Text.Target_Y") != 790);
 
+    /// <summary>
+    /// Silences the game's sound and frees its content. The game itself is not disposed: disposing a
+    /// Game shuts MonoGame's OpenAL down for the rest of the process.
+    /// </summary>
     public void Dispose()
     {
         // Paused, not stopped: MonoGame hands a stopped looping cue's OpenAL source on still

@@ -23,6 +23,9 @@ public abstract class GameTests
     protected virtual void InBattle(GameHarness h) { }
     protected virtual void WhilePaused(GameHarness h) { }
 
+    /// <summary>Checks what follows A on section 59's prompt, up to the title.</summary>
+    protected abstract void AfterSection59(GameHarness h);
+
     [Fact]
     public void Start_LoadsThenSplashThenTitle_AndBackExits()
     {
@@ -111,6 +114,23 @@ public abstract class GameTests
         OnHit(h);
         h.Until(() => h.Get<float>("Doctor.X") < 1200);
         h.Until(() => !h.Get<bool>("Section.Just_Got_Cooties"));
+    }
+
+    [Fact]
+    public void Section59ShowsTheDoctorWithTheWinSong_ThenTheEnd()
+    {
+        using GameHarness h = Start();
+        h.ToPlay();
+        h.Jump(58);
+        h.WaitForPrompt();
+        h.Press(Buttons.A);
+        Assert.Equal(59, h.Get<int>("Section.Number"));
+        Assert.Equal(-102, h.Get<float>("Bar_X_Target"));
+        h.Until(() => h.VO.Name == "59");
+        Assert.Equal(MediaState.Playing, MediaPlayer.State);
+        h.WaitForPrompt();
+        h.Press(Buttons.A);
+        AfterSection59(h);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
-// Game 2's tests: the shared jobs and rules (GameTests) with what game 2 differs in, its ending, the
-// intro skip, the scrolling strips, the trial stop at section 28 and the cooties shot.
+// Game 2's tests: the shared jobs and rules (GameTests) with what game 2 differs in (section 60
+// among it), the intro skip, the scrolling strips, the trial stop at section 28 and the cooties shot.
 extern alias Game;
 using System.Collections;
 using Microsoft.Xna.Framework.Audio;
@@ -48,20 +48,8 @@ public class CootiesPatientZeroTests : GameTests
         Assert.Equal(start - 0.25f, (float)strip.GetType().GetField("X").GetValue(strip));
     }
 
-    [Fact]
-    public void Section59LeadsToTheEndThenTheTitle()
+    protected override void AfterSection59(GameHarness h)
     {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Jump(58);
-        h.WaitForPrompt();
-        h.Press(Buttons.A);
-        Assert.Equal(59, h.Get<int>("Section.Number"));
-        Assert.Equal(-102, h.Get<float>("Bar_X_Target"));
-        h.Until(() => h.VO.Name == "59");
-        Assert.Equal(MediaState.Playing, MediaPlayer.State);
-        h.WaitForPrompt();
-        h.Press(Buttons.A);
         Assert.Equal(60, h.Get<int>("Section.Number"));
         Assert.NotEqual(MediaState.Playing, MediaPlayer.State);
         h.Set("Section.Frame", 3);

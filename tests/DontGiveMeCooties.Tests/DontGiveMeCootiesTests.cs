@@ -1,6 +1,5 @@
-// Game 1's tests: the shared jobs and rules (GameTests) with what game 1 differs in, and its ending.
+// Game 1's tests: the shared jobs and rules (GameTests) with what game 1 differs in.
 extern alias Game;
-using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Game1 = Game::Dont_Give_Me_Cooties.Game1;
 using MediaPlayer = Game::Microsoft.Xna.Framework.Media.MediaPlayer;
@@ -15,20 +14,8 @@ public class DontGiveMeCootiesTests : GameTests
     protected override float CootieStep => 0.1f;
     protected override string[] NamedCues => new[] { "intro" };
 
-    [Fact]
-    public void Section59ShowsTheDoctorWithTheWinSongThenEndsOnTheTitle()
+    protected override void AfterSection59(GameHarness h)
     {
-        using GameHarness h = Start();
-        h.ToPlay();
-        h.Jump(58);
-        h.WaitForPrompt();
-        h.Press(Buttons.A);
-        Assert.Equal(59, h.Get<int>("Section.Number"));
-        Assert.Equal(-102, h.Get<float>("Bar_X_Target"));
-        h.Until(() => h.VO.Name == "59");
-        Assert.Equal(MediaState.Playing, MediaPlayer.State);
-        h.WaitForPrompt();
-        h.Press(Buttons.A);
         h.ToTitle();
         Assert.NotEqual(MediaState.Playing, MediaPlayer.State);
     }
