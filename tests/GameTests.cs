@@ -104,6 +104,8 @@ public abstract class GameTests
         Assert.Equal("Continue", h.Get<string>("Text.Text_A"));
         h.Press(Buttons.A);
         Assert.Equal(4, h.Get<int>("Section.Number"));
+        h.Press(Buttons.A); // the answered prompt is still sliding off
+        Assert.Equal(4, h.Get<int>("Section.Number"));
         h.Jump(4);
         h.WaitForPrompt();
         Assert.Equal("Sure, have a seat.", h.Get<string>("Text.Text_B"));

@@ -2167,8 +2167,8 @@ namespace Dont_Give_Me_Cooties
             if (Text.Active)
             {
                 // A follows From_To[1]. Get_Cooties is read from the destination row, not the
-                // current one.
-                if (Control.Buttons.A == ButtonState.Pressed && Old_Control.Buttons.A == ButtonState.Released)
+                // current one. An answered prompt (sliding out to 790) takes no more presses.
+                if (Text.Target_Y != 790 && Control.Buttons.A == ButtonState.Pressed && Old_Control.Buttons.A == ButtonState.Released)
                 {
                     if (Section.Number == 59)
                     {
@@ -2191,7 +2191,7 @@ namespace Dont_Give_Me_Cooties
                     }
                 }
                 // B only counts where the row has a second branch (three entries).
-                if (
+                if (Text.Target_Y != 790 &&
                     Flow[Section.Number].From_To.Count == 3 &&
                     Control.Buttons.B == ButtonState.Pressed && Old_Control.Buttons.B == ButtonState.Released)
                 {
