@@ -2644,8 +2644,7 @@ namespace Dont_Give_Me_Cooties
                 {
                     try
                     {
-                        // The icon argument is ignored here; Alert is always passed.
-                        Error.Result = Microsoft.Xna.Framework.GamerServices.Guide.BeginShowMessageBox(Error.Player, Error.Title, Error.Text, Error.Buttons, 0, Microsoft.Xna.Framework.GamerServices.MessageBoxIcon.Alert, null, null);
+                        Error.Result = Microsoft.Xna.Framework.GamerServices.Guide.BeginShowMessageBox(Error.Player, Error.Title, Error.Text, Error.Buttons, 0, Error.Alert, null, null);
                         Error.Requested = false;
                     }
                     catch { }//if this box is auto-loaded on startup, either the dashboard is in use or the guide stuff is loaded already, depending on if a trial has been accepted.

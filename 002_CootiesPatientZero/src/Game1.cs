@@ -1891,7 +1891,7 @@ namespace Cooties_Patient_Zero
                   if(Error.Show) {
                       if(!Guide.IsVisible && Error.Requested) {
                           try {
-                              Error.Result = Guide.BeginShowMessageBox(Error.Player, Error.Title, Error.Text, Error.Buttons, 0, MessageBoxIcon.Alert, null, null);
+                              Error.Result = Guide.BeginShowMessageBox(Error.Player, Error.Title, Error.Text, Error.Buttons, 0, Error.Alert, null, null);
                               Error.Requested = false;
                           } catch { }
                       }
