@@ -2522,35 +2522,35 @@ namespace Dont_Give_Me_Cooties
                 {
                     if (Highscore.Keyboard_Result.IsCompleted)//execute when the player selects the letters
                     {
-                        String temp = Microsoft.Xna.Framework.GamerServices.Guide.EndShowKeyboardInput(Highscore.Keyboard_Result);
-                        if (temp == null)
+                        String name = Microsoft.Xna.Framework.GamerServices.Guide.EndShowKeyboardInput(Highscore.Keyboard_Result);
+                        if (name == null)
                         {//set name anyway
                             if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[(PlayerIndex)Primary_Pad] == null)
-                                temp = "Player " + Primary_Pad;
+                                name = "Player " + Primary_Pad;
                             else
-                                temp = Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[(PlayerIndex)Primary_Pad].Gamertag;
+                                name = Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[(PlayerIndex)Primary_Pad].Gamertag;
                         }
                         // Cut to 15 characters so the name fits its column.
-                        if (temp.Length > 15)//gamer score cannot rip onto next row
-                            temp = temp.Remove(15, temp.Length - 15);//remove umpteen letters
+                        if (name.Length > 15)//gamer score cannot rip onto next row
+                            name = name.Remove(15, name.Length - 15);//remove umpteen letters
 
                         // The new entry replaces the last row, then the list is sorted descending
                         // by Score1. Ties keep no guaranteed order.
                         if (Score1 > Highscore.Score[Highscore.Score.Length - 1].Score1)//overwrite last place because its fun and the list is special in that regard.
                         {
-                            Highscore.Score[Highscore.Score.Length - 1].Name = temp;
+                            Highscore.Score[Highscore.Score.Length - 1].Name = name;
                             Highscore.Score[Highscore.Score.Length - 1].Score1 = Score1;
                             Highscore.Score[Highscore.Score.Length - 1].Score2 = Score2;
-                            List<score> temp_score = new List<score>();
+                            List<score> sorted = new List<score>();
                             for (int i = 0; i < Highscore.Score.Length; i++)
-                                temp_score.Add(Highscore.Score[i]);
-                            temp_score.Sort(
+                                sorted.Add(Highscore.Score[i]);
+                            sorted.Sort(
                                 delegate(score s1, score s2)
                                 {
                                     return s2.Score1.CompareTo(s1.Score1);
                                 });
                             for (int i = 0; i < Highscore.Score.Length; i++)
-                                Highscore.Score[i] = temp_score[i];
+                                Highscore.Score[i] = sorted[i];
                         }
 
                         Highscore.Keyboard_Result = null;//reset, ready to check for a new highscore list each time this screen is visited.

@@ -82,15 +82,15 @@ namespace Dont_Give_Me_Cooties
 
         public static float ShortestAngleBetween(float firstPhi, float secondPhi)
         {
-            float a = secondPhi - firstPhi;
+            float difference = secondPhi - firstPhi;
             // Wrap gives 0 to 2Pi; shifting the upper half yields -Pi to Pi, e.g. 3Pi/2 becomes
             // -Pi/2.
-            float b = Wrap(a, 0, (float)(2 * Math.PI));
+            float wrap = Wrap(difference, 0, (float)(2 * Math.PI));
 
-            if (b >= MathHelper.Pi)
-                b -= (float)(2 * Math.PI);
+            if (wrap >= MathHelper.Pi)
+                wrap -= (float)(2 * Math.PI);
 
-            return b;
+            return wrap;
         }
 
         public static float Wrap(float value, float lower, float upper)
