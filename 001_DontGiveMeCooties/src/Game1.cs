@@ -1261,7 +1261,7 @@ namespace Dont_Give_Me_Cooties
                 spriteBatch.Draw(
                     image_box,
                     new Rectangle(0, 0, 1280, 720),
-                    new Color(0, 0, 0) * MathHelper.Lerp(0, 1, (float)Fade / (float)Fade_Speed));
+                    Color.Black * MathHelper.Lerp(0, 1, (float)Fade / Fade_Speed));
                 // Fade_Speed is 15, so this shows "LOADING" during the last frames before
                 // MIROVIA_Init blocks on loading the covers.
                 if (Fade >= 14 && TargetState == state.MIROVIA)
@@ -1810,7 +1810,7 @@ namespace Dont_Give_Me_Cooties
             }
 
             //game zoom
-            if ((MIROVIA.Is_Zoomed))
+            if (MIROVIA.Is_Zoomed)
             {
                 if (MIROVIA.Zoom_Timer < MIROVIA.Zoom_Timer_Max)
                     MIROVIA.Zoom_Timer++;
@@ -1824,7 +1824,7 @@ namespace Dont_Give_Me_Cooties
             int y = 300;
             int reel_y = 154;
 
-            spriteBatch.Draw(image_mirovia_back, Vector2.Zero, new Color(255, 255, 255, 255));
+            spriteBatch.Draw(image_mirovia_back, Vector2.Zero, Color.White);
             spriteBatch.Draw(image_mirovia_coin, new Vector2(1280 / 2, 720 / 2 + 107), null, Color.White, MathHelper.ToRadians(Coin), new Vector2(image_mirovia_coin.Width / 2, image_mirovia_coin.Height / 2), 1.0f, SpriteEffects.None, 0);
             spriteBatch.Draw(image_mirovia_logo, new Vector2(1280 / 2, 720 / 2 + 107), null, Color.White, 0, new Vector2(image_mirovia_logo.Width / 2, image_mirovia_logo.Height / 2), 1.0f, SpriteEffects.None, 0);
             spriteBatch.Draw(image_mirovia_bar, new Vector2(1280 / 2 - image_mirovia_bar.Width / 2, 72), Color.White);
@@ -1843,11 +1843,11 @@ namespace Dont_Give_Me_Cooties
                     // neighbour grows toward 0.3. Other covers get 0.25 minus 0.0001 per pixel
                     // from centre.
                     if (i == MIROVIA.Image)
-                        spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), 0.3f, (float)MIROVIA.Move_Duration / (float)MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                        spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), 0.3f, (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
                     else if (MIROVIA.Move_Amount < 0 && i == MIROVIA.Image + 1)
-                        spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), (float)MIROVIA.Move_Duration / (float)MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                        spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
                     else if (MIROVIA.Move_Amount > 0 && i == MIROVIA.Image - 1)
-                        spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), (float)MIROVIA.Move_Duration / (float)MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                        spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
                     else
                         spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), 0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), SpriteEffects.None, 0);
                 }
@@ -1870,7 +1870,7 @@ namespace Dont_Give_Me_Cooties
                     i = image_covers.Length - 1;
                 if (i > image_covers.Length - 1)
                     i = 0;
-                spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), (float)MIROVIA.Move_Duration / (float)MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                spriteBatch.Draw(image_covers[i], new Vector2(1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount, y), null, Color.White, 0, new Vector2(image_covers[i].Width / 2, image_covers[i].Height / 2), MathHelper.Lerp(0.3f, 0.25f - (0.0001f * Math.Abs((1280 / 2 + (i * MIROVIA.Duration_Max) - (MIROVIA.Image * MIROVIA.Duration_Max) + MIROVIA.Move_Amount) - 1280 / 2)), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
             }
             i = 0;
             for (; i < image_covers.Length; i++)

@@ -85,10 +85,10 @@ namespace Dont_Give_Me_Cooties
             float difference = secondPhi - firstPhi;
             // Wrap gives 0 to 2Pi; shifting the upper half yields -Pi to Pi, e.g. 3Pi/2 becomes
             // -Pi/2.
-            float wrap = Wrap(difference, 0, (float)(2 * Math.PI));
+            float wrap = Wrap(difference, 0, MathHelper.TwoPi);
 
             if (wrap >= MathHelper.Pi)
-                wrap -= (float)(2 * Math.PI);
+                wrap -= MathHelper.TwoPi;
 
             return wrap;
         }
