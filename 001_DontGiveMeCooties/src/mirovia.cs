@@ -1,5 +1,8 @@
 namespace Dont_Give_Me_Cooties
 {
+    /// <summary>
+    /// Zoom_Timer is bounded by Zoom_Timer_Max, 20; d-pad speed is 5, left stick 10.
+    /// </summary>
     class mirovia
     {
         public int Duration_Max = 50;
@@ -7,9 +10,6 @@ namespace Dont_Give_Me_Cooties
         public int Speed_LS = 10;
         public float Zoom_Timer_Max = 20f;
 
-        /// <summary>
-        /// Zoom_Timer is bounded by Zoom_Timer_Max, 20; d-pad speed is 5, left stick 10.
-        /// </summary>
         public bool Is_Zoomed = false;
         public int Move_Speed;
         public int Image;
