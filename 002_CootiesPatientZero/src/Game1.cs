@@ -301,24 +301,24 @@ namespace Cooties_Patient_Zero
               /// </summary>
               void SaveData() {
                   try {
-                      IAsyncResult container = Storage_Device.BeginOpenContainer(File_Name, null, null);
-                      container.AsyncWaitHandle.WaitOne();
+                      IAsyncResult result = Storage_Device.BeginOpenContainer(File_Name, null, null);
+                      result.AsyncWaitHandle.WaitOne();
 
-                      StorageContainer storagecontainer = Storage_Device.EndOpenContainer(container);
-                      container.AsyncWaitHandle.Close();
+                      StorageContainer container = Storage_Device.EndOpenContainer(result);
+                      result.AsyncWaitHandle.Close();
 
                       string filename = File_Name + ".sav";
-                      if(storagecontainer.FileExists(filename))
-                          storagecontainer.DeleteFile(filename);
+                      if(container.FileExists(filename))
+                          container.DeleteFile(filename);
 
-                      Stream stream = storagecontainer.CreateFile(filename);
+                      Stream stream = container.CreateFile(filename);
 
                       XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                       Save_Set();
                       serializer.Serialize(stream, savegamedata);
                       stream.Close();
 
-                      storagecontainer.Dispose();
+                      container.Dispose();
                   } catch { }
               }
 
@@ -492,12 +492,12 @@ namespace Cooties_Patient_Zero
                   for(int a = 0; a < Back.Count; a++) {
                       Back[a].X -= 0.25f;
                       if(Back[a].X < -image_back[Back[a].Number].Width) {
-                          float y = 0;
+                          float right_edge = 0;
                           for(int b = 0; b < Back.Count; b++) {
-                              if(a != b && Back[b].X + image_back[Back[b].Number].Width > y)
-                                  y = Back[b].X + image_back[Back[b].Number].Width;
+                              if(a != b && Back[b].X + image_back[Back[b].Number].Width > right_edge)
+                                  right_edge = Back[b].X + image_back[Back[b].Number].Width;
                           }
-                          Back[a].X = y;
+                          Back[a].X = right_edge;
                       }
                   }
 
