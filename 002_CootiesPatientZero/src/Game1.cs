@@ -661,7 +661,7 @@ namespace Cooties_Patient_Zero
                   // heights. For example, a total of 60 gives Lerp(0,4,0.6) = 2.4, which truncates
                   // to index 2 and a mouth height of 0.25. Only a total of exactly 100 reaches
                   // index 4.
-                  Doctor.Mouth = levels[((int)MathHelper.Lerp(0, 4, total / 100))];
+                  Doctor.Mouth = levels[(int)MathHelper.Lerp(0, 4, total / 100)];
               }
 
               /// <summary>
@@ -1052,7 +1052,7 @@ namespace Cooties_Patient_Zero
                       // Back has to be released on all four pads before Start or Back is read
                       // again. Without this, the Back press that left the menu would exit the game
                       // at once.
-                      if(GamePad.GetState((PlayerIndex)0).Buttons.Back != ButtonState.Pressed && GamePad.GetState((PlayerIndex)1).Buttons.Back != ButtonState.Pressed && GamePad.GetState((PlayerIndex)2).Buttons.Back != ButtonState.Pressed && GamePad.GetState((PlayerIndex)3).Buttons.Back != ButtonState.Pressed) {
+                      if(GamePad.GetState(PlayerIndex.One).Buttons.Back != ButtonState.Pressed && GamePad.GetState(PlayerIndex.Two).Buttons.Back != ButtonState.Pressed && GamePad.GetState(PlayerIndex.Three).Buttons.Back != ButtonState.Pressed && GamePad.GetState(PlayerIndex.Four).Buttons.Back != ButtonState.Pressed) {
                           Back_Pressed = false;
                       }
 
@@ -1552,8 +1552,8 @@ namespace Cooties_Patient_Zero
                       // A slide ends when Move_Duration reaches exactly 0. This assumes
                       // Duration_Max is a whole multiple of both stick and d-pad speeds; otherwise
                       // it would overshoot and the selected cover would never change.
-                      MIROVIA.Move_Duration -= (int)Math.Abs(MIROVIA.Move_Speed);
-                      MIROVIA.Move_Amount += (int)MIROVIA.Move_Speed;
+                      MIROVIA.Move_Duration -= Math.Abs(MIROVIA.Move_Speed);
+                      MIROVIA.Move_Amount += MIROVIA.Move_Speed;
                       if(MIROVIA.Move_Duration == 0) {
                           // A negative speed moves the covers left, which brings the next title
                           // into the center. The selected index wraps at both ends of the 60
@@ -1639,7 +1639,7 @@ namespace Cooties_Patient_Zero
                   int y_big = 300;
                   int y_small = 154;        
 
-                  spriteBatch.Draw(image_mirovia_back, Vector2.Zero, new Color(255, 255, 255, 255));
+                  spriteBatch.Draw(image_mirovia_back, Vector2.Zero, Color.White);
 
                   spriteBatch.Draw(image_mirovia_coin, new Vector2(640, 467), null, Color.White, MathHelper.ToRadians(Coin), new Vector2(image_mirovia_coin.Width / 2, image_mirovia_coin.Height / 2), 1f, SpriteEffects.None, 0f);
                   spriteBatch.Draw(image_mirovia_logo, new Vector2(640, 467), null, Color.White, 0, new Vector2(image_mirovia_logo.Width / 2, image_mirovia_logo.Height / 2), 1f, SpriteEffects.None, 0f);
@@ -1650,15 +1650,15 @@ namespace Cooties_Patient_Zero
                   for(int a = 0; a < image_covers.Length; a++) {
                       if(MIROVIA.Move_Duration > 0) {
                           if(a == MIROVIA.Image)
-                              spriteBatch.Draw(image_covers[a], new Vector2((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount), y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), MathHelper.Lerp(0.25f - 0.0001f * Math.Abs((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount) - 640), 0.3f, (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                              spriteBatch.Draw(image_covers[a], new Vector2(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount, y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), MathHelper.Lerp(0.25f - 0.0001f * Math.Abs(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount - 640), 0.3f, (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
                           else if(MIROVIA.Move_Amount < 0 && a == MIROVIA.Image + 1)
-                              spriteBatch.Draw(image_covers[a], new Vector2((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount), y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount) - 640), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                              spriteBatch.Draw(image_covers[a], new Vector2(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount, y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount - 640), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
                           else if(MIROVIA.Move_Amount > 0 && a == MIROVIA.Image - 1)
-                              spriteBatch.Draw(image_covers[a], new Vector2((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount), y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount) - 640), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                              spriteBatch.Draw(image_covers[a], new Vector2(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount, y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount - 640), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
                           else
-                              spriteBatch.Draw(image_covers[a], new Vector2((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount), y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), 0.25f - 0.0001f * Math.Abs((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount) - 640), SpriteEffects.None, 0);
+                              spriteBatch.Draw(image_covers[a], new Vector2(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount, y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), 0.25f - 0.0001f * Math.Abs(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount - 640), SpriteEffects.None, 0);
                       } else
-                          spriteBatch.Draw(image_covers[a], new Vector2((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount), y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), 0.25f - 0.0001f * Math.Abs((int)(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount) - 640), SpriteEffects.None, 0);
+                          spriteBatch.Draw(image_covers[a], new Vector2(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount, y_big), null, Color.White, 0, new Vector2(image_covers[a].Width / 2, image_covers[a].Height / 2), 0.25f - 0.0001f * Math.Abs(640 + (a * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount - 640), SpriteEffects.None, 0);
                   }
 
                   if(MIROVIA.Move_Duration == 0)
@@ -1673,7 +1673,7 @@ namespace Cooties_Patient_Zero
                           image = image_covers.Length - 1;
                       if(image > image_covers.Length - 1)
                           image = 0;
-                      spriteBatch.Draw(image_covers[image], new Vector2((int)(640 + (image * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount), y_big), null, Color.White, 0, new Vector2(image_covers[image].Width / 2, image_covers[image].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs((int)(640 + (image * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount) - 640), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
+                      spriteBatch.Draw(image_covers[image], new Vector2(640 + (image * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount, y_big), null, Color.White, 0, new Vector2(image_covers[image].Width / 2, image_covers[image].Height / 2), MathHelper.Lerp(0.3f, 0.25f - 0.0001f * Math.Abs(640 + (image * MIROVIA.Duration_Max) - MIROVIA.Image * MIROVIA.Duration_Max + MIROVIA.Move_Amount - 640), (float)MIROVIA.Move_Duration / MIROVIA.Duration_Max), SpriteEffects.None, 0);
                   }
 
                   for(int a = 0; a < image_covers.Length; a++) {
@@ -2042,7 +2042,7 @@ namespace Cooties_Patient_Zero
                   FadeScreen();
 
                   if(Fade > 0) { 
-                      spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0) * MathHelper.Lerp(0, 1, Fade / (float)Fade_Speed));
+                      spriteBatch.Draw(image_box, new Rectangle(0, 0, 1280, 720), Color.Black * MathHelper.Lerp(0, 1, Fade / (float)Fade_Speed));
                       // MIROVIA_Init loads 60 covers during the fade step at full black. The LOADING
                       // text appears from Fade 14 of 15, so it is visible during that stall.
                       if(Fade >= 14 && TargetState == state.MIROVIA)

@@ -101,9 +101,9 @@ namespace Cooties_Patient_Zero
         public static float ShortestAngleBetween(float firstPhi, float secondPhi)
         {
             float difference = secondPhi - firstPhi;
-            float wrap = Wrap(difference, 0f, 2 * MathHelper.Pi);
+            float wrap = Wrap(difference, 0f, MathHelper.TwoPi);
             if (wrap >= MathHelper.Pi)
-                wrap = wrap - 2 * MathHelper.Pi;
+                wrap = wrap - MathHelper.TwoPi;
             return wrap;
         }
         /// <summary>
