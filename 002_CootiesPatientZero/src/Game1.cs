@@ -536,9 +536,9 @@ namespace Cooties_Patient_Zero
 #region MINIGAME
 
               /// <summary>
-              /// Each fresh A press raises the pointer 5 pixels. It starts at 720 from a minigame
-              /// constructed with a target, so a target of 340 takes 77 presses. Running out of
-              /// time sends the player down the losing branch and adds a hit.
+              /// Each fresh A press raises the pointer 5 pixels. It starts at 500, so a target of
+              /// 340 takes 33 presses. Running out of time sends the player down the losing
+              /// branch and adds a hit.
               /// </summary>
               void Minigame_Move() {
                   if(Control.Buttons.A == ButtonState.Pressed && Old_Control.Buttons.A == ButtonState.Released) {
